@@ -49,6 +49,8 @@ namespace MinecraftAdditions
 
 		private static ConfigEntry<Toggle> _serverConfigLocked;
 
+		private FileSystemWatcher? _configWatcher;
+
 		public void Awake()
 		{
 			_serverConfigLocked = config("1 - General", "Lock Configuration", Toggle.On, "If on, the configuration is locked and can be changed by server admins only.");
@@ -413,7 +415,7 @@ namespace MinecraftAdditions
 
 		private void SetupWatcher()
 		{
-			FileSystemWatcher fileSystemWatcher = new FileSystemWatcher(Paths.ConfigPath, ConfigFileName);
+			FileSystemWatcher fileSystemWatcher = _configWatcher = new FileSystemWatcher(Paths.ConfigPath, ConfigFileName);
 			fileSystemWatcher.Changed += ReadConfigValues;
 			fileSystemWatcher.Created += ReadConfigValues;
 			fileSystemWatcher.Renamed += ReadConfigValues;
