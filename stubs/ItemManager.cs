@@ -1,6 +1,7 @@
 // Stand-in for ItemManager, the library that adds items and their recipes to the game: only the members that the plug-in calls.
-// Prefabs come from the asset bundle that the calling assembly embeds; each one registered joins ZNetScene when the game starts.
+// Prefabs come from the asset bundle that the calling assembly embeds; each one registered joins ZNetScene when the game starts, each item and its recipes ObjectDB.
 using System.Collections.Generic;
+using HarmonyLib;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -21,6 +22,13 @@ namespace ItemManager
 
 		internal static readonly List<GameObject> prefabs = new List<GameObject>();
 
+		static PrefabManager()
+		{
+			Harmony harmony = new Harmony("ItemManager");
+			harmony.Patch(AccessTools.Method(typeof(ZNetScene), "Awake"), postfix: new HarmonyMethod(typeof(PrefabManager), nameof(AddPrefabs)));
+			harmony.Patch(AccessTools.Method(typeof(ObjectDB), "Awake"), postfix: new HarmonyMethod(typeof(Item), nameof(Item.AddItems)));
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static GameObject RegisterPrefab(string assetBundleFileName, string prefabName, string folderName = "assets")
 		{
@@ -37,6 +45,18 @@ namespace ItemManager
 			GameObject prefab = assets.LoadAsset<GameObject>(prefabName);
 			prefabs.Add(prefab);
 			return prefab;
+		}
+
+		// The component of the game's prefab of that name, added where the prefab has none.
+		internal static T Find<T>(string prefabName) where T : Component
+		{
+			GameObject prefab = ZNetScene.instance.GetPrefab(prefabName);
+			return prefab.GetComponent<T>() ?? prefab.AddComponent<T>();
+		}
+
+		private static void AddPrefabs(ZNetScene __instance)
+		{
+			__instance.m_prefabs.AddRange(prefabs);
 		}
 	}
 
@@ -73,6 +93,11 @@ namespace ItemManager
 		{
 			Amounts[itemName] = amount;
 		}
+
+		internal int Amount(string itemName)
+		{
+			return Amounts.TryGetValue(itemName, out int amount) ? amount : 0;
+		}
 	}
 
 	public class Item
@@ -101,6 +126,31 @@ namespace ItemManager
 			Name = new LocalizeKey(text => shared.m_name = text);
 			Description = new LocalizeKey(text => shared.m_description = text);
 			registeredItems.Add(this);
+		}
+
+		internal static void AddItems(ObjectDB __instance)
+		{
+			foreach (Item item in registeredItems)
+			{
+				__instance.m_items.Add(item.Prefab);
+				foreach ((CraftingTable table, int level) in item.Crafting.Stations)
+				{
+					__instance.m_recipes.Add(new Recipe
+					{
+						m_item = item.Prefab.GetComponent<ItemDrop>(),
+						m_amount = item.CraftAmount,
+						m_enabled = table != CraftingTable.Disabled,
+						m_craftingStation = table == CraftingTable.Disabled ? null : PrefabManager.Find<CraftingStation>(table == CraftingTable.Workbench ? "piece_workbench" : "forge"),
+						m_minStationLevel = level,
+						m_resources = item.RequiredItems.Amounts.Keys.Union(item.RequiredUpgradeItems.Amounts.Keys).Select(itemName => new Piece.Requirement
+						{
+							m_resItem = PrefabManager.Find<ItemDrop>(itemName),
+							m_amount = item.RequiredItems.Amount(itemName),
+							m_amountPerLevel = item.RequiredUpgradeItems.Amount(itemName)
+						}).ToArray()
+					});
+				}
+			}
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using BepInEx;
 using BepInEx.Bootstrap;
@@ -92,6 +93,67 @@ public class PluginTests
 		File.Delete(configFile);
 		UnityEngine.Object.Destroy(plugin);
 		Assert.Contains("Lock Configuration = On", File.ReadAllText(configFile));
+	}
+
+	[Fact]
+	public void TheGameGetsTheEffectPrefabs()
+	{
+		StartGame();
+		List<string> names = ZNetScene.instance.m_prefabs.ConvertAll(prefab => prefab.name);
+		Assert.Equal(54, names.Count(name => name.Contains("fx_minecraft_") || name == "ma_trident_projectile"));
+		Assert.Equal(54 + 14 + 11, names.Count);
+	}
+
+	[Fact]
+	public void TheHammerBuildsEachPieceOnceWithItsSettings()
+	{
+		StartGame();
+		StartGame();
+		List<GameObject> pieces = ZNetScene.instance.GetPrefab("ma_hammer").GetComponent<ItemDrop>().m_itemData.m_shared.m_buildPieces.m_pieces;
+		Assert.Equal(14, pieces.Count);
+		Piece forge = pieces.Single(prefab => prefab.name == "ma_forge").GetComponent<Piece>();
+		Assert.Equal("Minecraft Forge", forge.m_name);
+		Assert.Equal(Piece.PieceCategory.Crafting, forge.m_category);
+		Assert.Equal("ma_workbench", forge.m_craftingStation.gameObject.name);
+		Assert.Equal("Wood:10:True,Stone:5:True,Coal:5:True,Copper:5:True", Costs(forge.m_resources));
+	}
+
+	[Fact]
+	public void ACostEditedInTheConfigIsThePieceCostAtTheNextStart()
+	{
+		StartGame();
+		Edit("Crafting Costs = Wood:10:True,Stone:5:True,Coal:5:True,Copper:5:True", "Crafting Costs = Wood:12:False");
+		plugin.Config.Reload();
+		StartGame();
+		Edit("Crafting Costs = Wood:12:False", "Crafting Costs = Wood:10:True,Stone:5:True,Coal:5:True,Copper:5:True");
+		plugin.Config.Reload();
+		Assert.Equal("Wood:12:False", Costs(ZNetScene.instance.GetPrefab("ma_forge").GetComponent<Piece>().m_resources));
+	}
+
+	[Fact]
+	public void EachItemHasItsRecipe()
+	{
+		StartGame();
+		Assert.Equal(11, ObjectDB.instance.m_items.Count);
+		Recipe axe = ObjectDB.instance.m_recipes.Single(recipe => recipe.m_item.gameObject.name == "ma_axe_stone");
+		Assert.Equal("Minecraft Stone Axe", axe.m_item.m_itemData.m_shared.m_name);
+		Assert.True(axe.m_enabled);
+		Assert.Equal("piece_workbench", axe.m_craftingStation.gameObject.name);
+		Assert.Equal((1, 1), (axe.m_minStationLevel, axe.m_amount));
+		Assert.Equal("Wood:4+0,Flint:4+2,LeatherScraps:0+2", string.Join(",", axe.m_resources.Select(resource => $"{resource.m_resItem.gameObject.name}:{resource.m_amount}+{resource.m_amountPerLevel}")));
+		Assert.False(ObjectDB.instance.m_recipes.Single(recipe => recipe.m_item.gameObject.name == "ma_hammer").m_enabled);
+	}
+
+	private static void StartGame()
+	{
+		GameObject game = new GameObject("Game");
+		game.AddComponent<ZNetScene>();
+		game.AddComponent<ObjectDB>();
+	}
+
+	private static string Costs(Piece.Requirement[] resources)
+	{
+		return string.Join(",", resources.Select(resource => $"{resource.m_resItem.gameObject.name}:{resource.m_amount}:{resource.m_recover}"));
 	}
 
 	private static CraftingStation Station(string pieceName)
