@@ -1,10 +1,10 @@
 // Stand-in for ItemManager, the library that adds items and their recipes to the game: only the members that the plug-in calls.
 // Prefabs come from the asset bundle that the calling assembly embeds; each one registered joins ZNetScene when the game starts, each item and its recipes ObjectDB.
 using System.Collections.Generic;
-using HarmonyLib;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using HarmonyLib;
 using UnityEngine;
 
 namespace ItemManager
