@@ -168,7 +168,7 @@ namespace MinecraftAdditions
 			piece5.RequiredItems.Add("Wood", 20, true);
 			piece5.Category.Set(BuildPieceCategory.Furniture);
 			piece5.Tool.Add("ma_hammer");
-			piece5.Crafting.Set("ma_chest");
+			piece5.Crafting.Set("ma_workbench");
 			piece5.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
@@ -181,7 +181,7 @@ namespace MinecraftAdditions
 			piece6.RequiredItems.Add("Iron", 8, true);
 			piece6.Category.Set(BuildPieceCategory.Furniture);
 			piece6.Tool.Add("ma_hammer");
-			piece6.Crafting.Set("ma_chest");
+			piece6.Crafting.Set("ma_workbench");
 			piece6.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
@@ -295,7 +295,7 @@ namespace MinecraftAdditions
 			Item item = new Item("ma_bundle", "ma_hammer", "assets");
 			item.Name.English("Minecraft Hammer");
 			item.Description.English("Minecraft in Valheim?!");
-			item.Crafting.Add(CraftingTable.Disabled, 1);
+			item.Crafting.Add(CraftingTable.Workbench, 1);
 			item.RequiredItems.Add("Wood", 3, 0);
 			item.RequiredItems.Add("Stone", 2, 0);
 			item.CraftAmount = 1;

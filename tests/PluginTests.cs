@@ -116,6 +116,7 @@ public class PluginTests
 		Assert.Equal(Piece.PieceCategory.Crafting, forge.m_category);
 		Assert.Equal("ma_workbench", forge.m_craftingStation.gameObject.name);
 		Assert.Equal("Wood:10:True,Stone:5:True,Coal:5:True,Copper:5:True", Costs(forge.m_resources));
+		Assert.All(pieces.Where(prefab => prefab.name.StartsWith("ma_chest")), chest => Assert.Equal("ma_workbench", chest.GetComponent<Piece>().m_craftingStation.gameObject.name));
 	}
 
 	[Fact]
@@ -141,7 +142,9 @@ public class PluginTests
 		Assert.Equal("piece_workbench", axe.m_craftingStation.gameObject.name);
 		Assert.Equal((1, 1), (axe.m_minStationLevel, axe.m_amount));
 		Assert.Equal("Wood:4+0,Flint:4+2,LeatherScraps:0+2", string.Join(",", axe.m_resources.Select(resource => $"{resource.m_resItem.gameObject.name}:{resource.m_amount}+{resource.m_amountPerLevel}")));
-		Assert.False(ObjectDB.instance.m_recipes.Single(recipe => recipe.m_item.gameObject.name == "ma_hammer").m_enabled);
+		Recipe hammer = ObjectDB.instance.m_recipes.Single(recipe => recipe.m_item.gameObject.name == "ma_hammer");
+		Assert.True(hammer.m_enabled);
+		Assert.Equal("piece_workbench", hammer.m_craftingStation.gameObject.name);
 	}
 
 	private static void StartGame()
