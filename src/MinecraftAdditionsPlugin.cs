@@ -18,7 +18,7 @@ using UnityEngine;
 
 namespace MinecraftAdditions
 {
-	[BepInPlugin("WelriDor.MinecraftAdditions", "MinecraftAdditions", "1.0.3")]
+	[BepInPlugin(ModGUID, ModName, ModVersion)]
 	public class MinecraftAdditionsPlugin : BaseUnityPlugin
 	{
 		public enum Toggle
@@ -41,7 +41,7 @@ namespace MinecraftAdditions
 
 		internal static string ConnectionError;
 
-		private readonly Harmony _harmony = new Harmony("WelriDor.MinecraftAdditions");
+		private readonly Harmony _harmony = new Harmony(ModGUID);
 
 		public static readonly ManualLogSource MinecraftAdditionsLogger;
 
@@ -457,15 +457,15 @@ namespace MinecraftAdditions
 
 		static MinecraftAdditionsPlugin()
 		{
-			ConfigFileName = "WelriDor.MinecraftAdditions.cfg";
+			ConfigFileName = ModGUID + ".cfg";
 			ConfigFileFullPath = Paths.ConfigPath + Path.DirectorySeparatorChar + ConfigFileName;
 			ConnectionError = "";
-			MinecraftAdditionsLogger = BepInEx.Logging.Logger.CreateLogSource("MinecraftAdditions");
-			ConfigSync = new ConfigSync("WelriDor.MinecraftAdditions")
+			MinecraftAdditionsLogger = BepInEx.Logging.Logger.CreateLogSource(ModName);
+			ConfigSync = new ConfigSync(ModGUID)
 			{
-				DisplayName = "MinecraftAdditions",
-				CurrentVersion = "1.0.3",
-				MinimumRequiredVersion = "1.0.3"
+				DisplayName = ModName,
+				CurrentVersion = ModVersion,
+				MinimumRequiredVersion = ModVersion
 			};
 			_serverConfigLocked = null!;
 		}
