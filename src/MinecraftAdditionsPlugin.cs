@@ -403,8 +403,7 @@ namespace MinecraftAdditions
 			item11.RequiredUpgradeItems.Add("ElderBark", 6, 0);
 			item11.RequiredUpgradeItems.Add("SerpentScale", 10, 0);
 			item11.CraftAmount = 1;
-			Assembly executingAssembly = Assembly.GetExecutingAssembly();
-			_harmony.PatchAll(executingAssembly);
+			_harmony.PatchAll(Assembly.GetExecutingAssembly());
 			SetupWatcher();
 		}
 
@@ -415,13 +414,13 @@ namespace MinecraftAdditions
 
 		private void SetupWatcher()
 		{
-			FileSystemWatcher fileSystemWatcher = _configWatcher = new FileSystemWatcher(Paths.ConfigPath, ConfigFileName);
-			fileSystemWatcher.Changed += ReadConfigValues;
-			fileSystemWatcher.Created += ReadConfigValues;
-			fileSystemWatcher.Renamed += ReadConfigValues;
-			fileSystemWatcher.IncludeSubdirectories = true;
-			fileSystemWatcher.SynchronizingObject = ThreadingHelper.SynchronizingObject;
-			fileSystemWatcher.EnableRaisingEvents = true;
+			_configWatcher = new FileSystemWatcher(Paths.ConfigPath, ConfigFileName);
+			_configWatcher.Changed += ReadConfigValues;
+			_configWatcher.Created += ReadConfigValues;
+			_configWatcher.Renamed += ReadConfigValues;
+			_configWatcher.IncludeSubdirectories = true;
+			_configWatcher.SynchronizingObject = ThreadingHelper.SynchronizingObject;
+			_configWatcher.EnableRaisingEvents = true;
 		}
 
 		private void ReadConfigValues(object sender, FileSystemEventArgs e)
@@ -437,15 +436,15 @@ namespace MinecraftAdditions
 			}
 			catch
 			{
-				MinecraftAdditionsLogger.LogError((object)("There was an issue loading your " + ConfigFileName));
-				MinecraftAdditionsLogger.LogError((object)"Please check your config entries for spelling and format!");
+				MinecraftAdditionsLogger.LogError("There was an issue loading your " + ConfigFileName);
+				MinecraftAdditionsLogger.LogError("Please check your config entries for spelling and format!");
 			}
 		}
 
 		private ConfigEntry<T> config<T>(string group, string name, T value, ConfigDescription description, bool synchronizedSetting = true)
 		{
-			ConfigDescription description2 = new ConfigDescription(description.Description + (synchronizedSetting ? " [Synced with Server]" : " [Not Synced with Server]"), description.AcceptableValues, description.Tags);
-			ConfigEntry<T> result = Config.Bind(group, name, value, description2);
+			ConfigDescription extendedDescription = new ConfigDescription(description.Description + (synchronizedSetting ? " [Synced with Server]" : " [Not Synced with Server]"), description.AcceptableValues, description.Tags);
+			ConfigEntry<T> result = Config.Bind(group, name, value, extendedDescription);
 			ConfigSync.AddConfigEntry(result).SynchronizedConfig = synchronizedSetting;
 			return result;
 		}

@@ -25,6 +25,6 @@ public static class RegisterAndCheckVersion
 		MinecraftAdditionsPlugin.MinecraftAdditionsLogger.LogDebug("Invoking version check");
 		ZPackage zpackage = new ZPackage();
 		zpackage.Write(MinecraftAdditionsPlugin.ModVersion);
-		peer.m_rpc.Invoke("MinecraftAdditions_VersionCheck", new object[] { zpackage });
+		peer.m_rpc.Invoke("MinecraftAdditions_VersionCheck", zpackage);
 	}
 }
