@@ -110,299 +110,299 @@ namespace MinecraftAdditions
 			PrefabManager.RegisterPrefab("ma_bundle", "vfx_minecraft_clubhit", "assets");
 			PrefabManager.RegisterPrefab("ma_bundle", "ma_trident_projectile", "assets");
 			BuildPiece.ConfigurationEnabled = true;
-			BuildPiece piece = new BuildPiece("ma_bundle", "ma_workbench", "assets");
-			piece.Name.English("Minecraft Workbench");
-			piece.Description.English("");
-			piece.RequiredItems.Add("Wood", 10, true);
-			piece.Category.Set(BuildPieceCategory.Crafting);
-			piece.Tool.Add("ma_hammer");
-			piece.SpecialProperties = new SpecialProperties
+			BuildPiece workbench = new BuildPiece("ma_bundle", "ma_workbench", "assets");
+			workbench.Name.English("Minecraft Workbench");
+			workbench.Description.English("");
+			workbench.RequiredItems.Add("Wood", 10, true);
+			workbench.Category.Set(BuildPieceCategory.Crafting);
+			workbench.Tool.Add("ma_hammer");
+			workbench.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece2 = new BuildPiece("ma_bundle", "ma_forge", "assets");
-			piece2.Name.English("Minecraft Forge");
-			piece2.Description.English("");
-			piece2.RequiredItems.Add("Wood", 10, true);
-			piece2.RequiredItems.Add("Stone", 5, true);
-			piece2.RequiredItems.Add("Coal", 5, true);
-			piece2.RequiredItems.Add("Copper", 5, true);
-			piece2.Category.Set(BuildPieceCategory.Crafting);
-			piece2.Tool.Add("ma_hammer");
-			piece2.Crafting.Set("ma_workbench");
-			piece2.SpecialProperties = new SpecialProperties
+			BuildPiece forge = new BuildPiece("ma_bundle", "ma_forge", "assets");
+			forge.Name.English("Minecraft Forge");
+			forge.Description.English("");
+			forge.RequiredItems.Add("Wood", 10, true);
+			forge.RequiredItems.Add("Stone", 5, true);
+			forge.RequiredItems.Add("Coal", 5, true);
+			forge.RequiredItems.Add("Copper", 5, true);
+			forge.Category.Set(BuildPieceCategory.Crafting);
+			forge.Tool.Add("ma_hammer");
+			forge.Crafting.Set("ma_workbench");
+			forge.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece3 = new BuildPiece("ma_bundle", "ma_kiln", "assets");
-			piece3.Name.English("Minecraft Kiln");
-			piece3.Description.English("");
-			piece3.RequiredItems.Add("Stone", 20, true);
-			piece3.RequiredItems.Add("SurtlingCore", 5, true);
-			piece3.Category.Set(BuildPieceCategory.Crafting);
-			piece3.Tool.Add("ma_hammer");
-			piece3.Crafting.Set("ma_workbench");
-			piece3.SpecialProperties = new SpecialProperties
+			BuildPiece kiln = new BuildPiece("ma_bundle", "ma_kiln", "assets");
+			kiln.Name.English("Minecraft Kiln");
+			kiln.Description.English("");
+			kiln.RequiredItems.Add("Stone", 20, true);
+			kiln.RequiredItems.Add("SurtlingCore", 5, true);
+			kiln.Category.Set(BuildPieceCategory.Crafting);
+			kiln.Tool.Add("ma_hammer");
+			kiln.Crafting.Set("ma_workbench");
+			kiln.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece4 = new BuildPiece("ma_bundle", "ma_smelter", "assets");
-			piece4.Name.English("Minecraft Smelter");
-			piece4.Description.English("");
-			piece4.RequiredItems.Add("Stone", 20, true);
-			piece4.RequiredItems.Add("SurtlingCore", 5, true);
-			piece4.Category.Set(BuildPieceCategory.Crafting);
-			piece4.Tool.Add("ma_hammer");
-			piece4.Crafting.Set("ma_workbench");
-			piece4.SpecialProperties = new SpecialProperties
+			BuildPiece smelter = new BuildPiece("ma_bundle", "ma_smelter", "assets");
+			smelter.Name.English("Minecraft Smelter");
+			smelter.Description.English("");
+			smelter.RequiredItems.Add("Stone", 20, true);
+			smelter.RequiredItems.Add("SurtlingCore", 5, true);
+			smelter.Category.Set(BuildPieceCategory.Crafting);
+			smelter.Tool.Add("ma_hammer");
+			smelter.Crafting.Set("ma_workbench");
+			smelter.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece5 = new BuildPiece("ma_bundle", "ma_chest", "assets");
-			piece5.Name.English("Minecraft Chest");
-			piece5.Description.English("Store your valuables in this cute Minecraft chest!");
-			piece5.RequiredItems.Add("Wood", 20, true);
-			piece5.Category.Set(BuildPieceCategory.Furniture);
-			piece5.Tool.Add("ma_hammer");
-			piece5.Crafting.Set("ma_workbench");
-			piece5.SpecialProperties = new SpecialProperties
+			BuildPiece chest = new BuildPiece("ma_bundle", "ma_chest", "assets");
+			chest.Name.English("Minecraft Chest");
+			chest.Description.English("Store your valuables in this cute Minecraft chest!");
+			chest.RequiredItems.Add("Wood", 20, true);
+			chest.Category.Set(BuildPieceCategory.Furniture);
+			chest.Tool.Add("ma_hammer");
+			chest.Crafting.Set("ma_workbench");
+			chest.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece6 = new BuildPiece("ma_bundle", "ma_chest_personal", "assets");
-			piece6.Name.English("Minecraft Chest Personal");
-			piece6.Description.English("Store your valuables in this cute Minecraft chest!");
-			piece6.RequiredItems.Add("Wood", 10, true);
-			piece6.RequiredItems.Add("Iron", 8, true);
-			piece6.Category.Set(BuildPieceCategory.Furniture);
-			piece6.Tool.Add("ma_hammer");
-			piece6.Crafting.Set("ma_workbench");
-			piece6.SpecialProperties = new SpecialProperties
+			BuildPiece chestPersonal = new BuildPiece("ma_bundle", "ma_chest_personal", "assets");
+			chestPersonal.Name.English("Minecraft Chest Personal");
+			chestPersonal.Description.English("Store your valuables in this cute Minecraft chest!");
+			chestPersonal.RequiredItems.Add("Wood", 10, true);
+			chestPersonal.RequiredItems.Add("Iron", 8, true);
+			chestPersonal.Category.Set(BuildPieceCategory.Furniture);
+			chestPersonal.Tool.Add("ma_hammer");
+			chestPersonal.Crafting.Set("ma_workbench");
+			chestPersonal.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece7 = new BuildPiece("ma_bundle", "ma_bedred", "assets");
-			piece7.Name.English("Minecraft Bed Red");
-			piece7.Description.English("A minecraft bed with red covers!");
-			piece7.RequiredItems.Add("Wood", 10, true);
-			piece7.RequiredItems.Add("Mushroom", 5, true);
-			piece7.Category.Set(BuildPieceCategory.Furniture);
-			piece7.Tool.Add("ma_hammer");
-			piece7.Crafting.Set("ma_workbench");
-			piece7.SpecialProperties = new SpecialProperties
+			BuildPiece bedRed = new BuildPiece("ma_bundle", "ma_bedred", "assets");
+			bedRed.Name.English("Minecraft Bed Red");
+			bedRed.Description.English("A minecraft bed with red covers!");
+			bedRed.RequiredItems.Add("Wood", 10, true);
+			bedRed.RequiredItems.Add("Mushroom", 5, true);
+			bedRed.Category.Set(BuildPieceCategory.Furniture);
+			bedRed.Tool.Add("ma_hammer");
+			bedRed.Crafting.Set("ma_workbench");
+			bedRed.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece8 = new BuildPiece("ma_bundle", "ma_bedblue", "assets");
-			piece8.Name.English("Minecraft Bed Blue");
-			piece8.Description.English("A minecraft bed with blue covers!");
-			piece8.RequiredItems.Add("Wood", 10, true);
-			piece8.RequiredItems.Add("Blueberries", 5, true);
-			piece8.Category.Set(BuildPieceCategory.Furniture);
-			piece8.Tool.Add("ma_hammer");
-			piece8.Crafting.Set("ma_workbench");
-			piece8.SpecialProperties = new SpecialProperties
+			BuildPiece bedBlue = new BuildPiece("ma_bundle", "ma_bedblue", "assets");
+			bedBlue.Name.English("Minecraft Bed Blue");
+			bedBlue.Description.English("A minecraft bed with blue covers!");
+			bedBlue.RequiredItems.Add("Wood", 10, true);
+			bedBlue.RequiredItems.Add("Blueberries", 5, true);
+			bedBlue.Category.Set(BuildPieceCategory.Furniture);
+			bedBlue.Tool.Add("ma_hammer");
+			bedBlue.Crafting.Set("ma_workbench");
+			bedBlue.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece9 = new BuildPiece("ma_bundle", "ma_bedgreen", "assets");
-			piece9.Name.English("Minecraft Bed Green");
-			piece9.Description.English("A minecraft bed with green covers!");
-			piece9.RequiredItems.Add("Wood", 10, true);
-			piece9.RequiredItems.Add("Guck", 5, true);
-			piece9.Category.Set(BuildPieceCategory.Furniture);
-			piece9.Tool.Add("ma_hammer");
-			piece9.Crafting.Set("ma_workbench");
-			piece9.SpecialProperties = new SpecialProperties
+			BuildPiece bedGreen = new BuildPiece("ma_bundle", "ma_bedgreen", "assets");
+			bedGreen.Name.English("Minecraft Bed Green");
+			bedGreen.Description.English("A minecraft bed with green covers!");
+			bedGreen.RequiredItems.Add("Wood", 10, true);
+			bedGreen.RequiredItems.Add("Guck", 5, true);
+			bedGreen.Category.Set(BuildPieceCategory.Furniture);
+			bedGreen.Tool.Add("ma_hammer");
+			bedGreen.Crafting.Set("ma_workbench");
+			bedGreen.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece10 = new BuildPiece("ma_bundle", "ma_bedpink", "assets");
-			piece10.Name.English("Minecraft Bed Pink");
-			piece10.Description.English("A minecraft bed with pink covers!");
-			piece10.RequiredItems.Add("Wood", 10, true);
-			piece10.RequiredItems.Add("Raspberry", 5, true);
-			piece10.Category.Set(BuildPieceCategory.Furniture);
-			piece10.Tool.Add("ma_hammer");
-			piece10.Crafting.Set("ma_workbench");
-			piece10.SpecialProperties = new SpecialProperties
+			BuildPiece bedPink = new BuildPiece("ma_bundle", "ma_bedpink", "assets");
+			bedPink.Name.English("Minecraft Bed Pink");
+			bedPink.Description.English("A minecraft bed with pink covers!");
+			bedPink.RequiredItems.Add("Wood", 10, true);
+			bedPink.RequiredItems.Add("Raspberry", 5, true);
+			bedPink.Category.Set(BuildPieceCategory.Furniture);
+			bedPink.Tool.Add("ma_hammer");
+			bedPink.Crafting.Set("ma_workbench");
+			bedPink.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece11 = new BuildPiece("ma_bundle", "ma_bedpurple", "assets");
-			piece11.Name.English("Minecraft Bed Purple");
-			piece11.Description.English("A minecraft bed with purple covers!");
-			piece11.RequiredItems.Add("Wood", 10, true);
-			piece11.RequiredItems.Add("Mushroom", 2, true);
-			piece11.RequiredItems.Add("Blueberries", 2, true);
-			piece11.Category.Set(BuildPieceCategory.Furniture);
-			piece11.Tool.Add("ma_hammer");
-			piece11.Crafting.Set("ma_workbench");
-			piece11.SpecialProperties = new SpecialProperties
+			BuildPiece bedPurple = new BuildPiece("ma_bundle", "ma_bedpurple", "assets");
+			bedPurple.Name.English("Minecraft Bed Purple");
+			bedPurple.Description.English("A minecraft bed with purple covers!");
+			bedPurple.RequiredItems.Add("Wood", 10, true);
+			bedPurple.RequiredItems.Add("Mushroom", 2, true);
+			bedPurple.RequiredItems.Add("Blueberries", 2, true);
+			bedPurple.Category.Set(BuildPieceCategory.Furniture);
+			bedPurple.Tool.Add("ma_hammer");
+			bedPurple.Crafting.Set("ma_workbench");
+			bedPurple.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece12 = new BuildPiece("ma_bundle", "ma_bedorange", "assets");
-			piece12.Name.English("Minecraft Bed Orange");
-			piece12.Description.English("A minecraft bed with orange covers!");
-			piece12.RequiredItems.Add("Wood", 10, true);
-			piece12.RequiredItems.Add("Carrot", 5, true);
-			piece12.Category.Set(BuildPieceCategory.Furniture);
-			piece12.Tool.Add("ma_hammer");
-			piece12.Crafting.Set("ma_workbench");
-			piece12.SpecialProperties = new SpecialProperties
+			BuildPiece bedOrange = new BuildPiece("ma_bundle", "ma_bedorange", "assets");
+			bedOrange.Name.English("Minecraft Bed Orange");
+			bedOrange.Description.English("A minecraft bed with orange covers!");
+			bedOrange.RequiredItems.Add("Wood", 10, true);
+			bedOrange.RequiredItems.Add("Carrot", 5, true);
+			bedOrange.Category.Set(BuildPieceCategory.Furniture);
+			bedOrange.Tool.Add("ma_hammer");
+			bedOrange.Crafting.Set("ma_workbench");
+			bedOrange.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece13 = new BuildPiece("ma_bundle", "ma_bedyellow", "assets");
-			piece13.Name.English("Minecraft Bed Yellow");
-			piece13.Description.English("A minecraft bed with yellow covers!");
-			piece13.RequiredItems.Add("Wood", 10, true);
-			piece13.RequiredItems.Add("Dandelion", 5, true);
-			piece13.Category.Set(BuildPieceCategory.Furniture);
-			piece13.Tool.Add("ma_hammer");
-			piece13.Crafting.Set("ma_workbench");
-			piece13.SpecialProperties = new SpecialProperties
+			BuildPiece bedYellow = new BuildPiece("ma_bundle", "ma_bedyellow", "assets");
+			bedYellow.Name.English("Minecraft Bed Yellow");
+			bedYellow.Description.English("A minecraft bed with yellow covers!");
+			bedYellow.RequiredItems.Add("Wood", 10, true);
+			bedYellow.RequiredItems.Add("Dandelion", 5, true);
+			bedYellow.Category.Set(BuildPieceCategory.Furniture);
+			bedYellow.Tool.Add("ma_hammer");
+			bedYellow.Crafting.Set("ma_workbench");
+			bedYellow.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			BuildPiece piece14 = new BuildPiece("ma_bundle", "ma_bedcosmic", "assets");
-			piece14.Name.English("Minecraft Bed Cosmic");
-			piece14.Description.English("A minecraft bed with cosmic covers!");
-			piece14.RequiredItems.Add("Wood", 10, true);
-			piece14.RequiredItems.Add("Thunderstone", 5, true);
-			piece14.Category.Set(BuildPieceCategory.Furniture);
-			piece14.Tool.Add("ma_hammer");
-			piece14.Crafting.Set("ma_workbench");
-			piece14.SpecialProperties = new SpecialProperties
+			BuildPiece bedCosmic = new BuildPiece("ma_bundle", "ma_bedcosmic", "assets");
+			bedCosmic.Name.English("Minecraft Bed Cosmic");
+			bedCosmic.Description.English("A minecraft bed with cosmic covers!");
+			bedCosmic.RequiredItems.Add("Wood", 10, true);
+			bedCosmic.RequiredItems.Add("Thunderstone", 5, true);
+			bedCosmic.Category.Set(BuildPieceCategory.Furniture);
+			bedCosmic.Tool.Add("ma_hammer");
+			bedCosmic.Crafting.Set("ma_workbench");
+			bedCosmic.SpecialProperties = new SpecialProperties
 			{
 				AdminOnly = false,
 				NoConfig = false
 			};
-			Item item = new Item("ma_bundle", "ma_hammer", "assets");
-			item.Name.English("Minecraft Hammer");
-			item.Description.English("Minecraft in Valheim?!");
-			item.Crafting.Add(CraftingTable.Workbench, 1);
-			item.RequiredItems.Add("Wood", 3, 0);
-			item.RequiredItems.Add("Stone", 2, 0);
-			item.CraftAmount = 1;
-			Item item2 = new Item("ma_bundle", "ma_pickaxe_gold", "assets");
-			item2.Name.English("Minecraft Gold Pickaxe");
-			item2.Description.English("");
-			item2.Crafting.Add(CraftingTable.Forge, 1);
-			item2.RequiredItems.Add("RoundLog", 3, 0);
-			item2.RequiredItems.Add("Bronze", 10, 0);
-			item2.RequiredItems.Add("AmberPearl", 5, 0);
-			item2.RequiredUpgradeItems.Add("RoundLog", 1, 0);
-			item2.RequiredUpgradeItems.Add("Bronze", 5, 0);
-			item2.RequiredUpgradeItems.Add("AmberPearl", 1, 0);
-			item2.CraftAmount = 1;
-			Item item3 = new Item("ma_bundle", "ma_pickaxe_iron", "assets");
-			item3.Name.English("Minecraft Iron Pickaxe");
-			item3.Description.English("");
-			item3.Crafting.Add(CraftingTable.Forge, 2);
-			item3.RequiredItems.Add("RoundLog", 3, 0);
-			item3.RequiredItems.Add("Iron", 20, 0);
-			item3.RequiredUpgradeItems.Add("RoundLog", 1, 0);
-			item3.RequiredUpgradeItems.Add("Iron", 10, 0);
-			item3.CraftAmount = 1;
-			Item item4 = new Item("ma_bundle", "ma_pickaxe_diamond", "assets");
-			item4.Name.English("Minecraft Diamond Pickaxe");
-			item4.Description.English("");
-			item4.Crafting.Add(CraftingTable.Forge, 3);
-			item4.RequiredItems.Add("ElderBark", 10, 0);
-			item4.RequiredItems.Add("Silver", 10, 0);
-			item4.RequiredItems.Add("Crystal", 5, 0);
-			item4.RequiredUpgradeItems.Add("ElderBark", 5, 0);
-			item4.RequiredUpgradeItems.Add("Silver", 5, 0);
-			item4.RequiredUpgradeItems.Add("Crystal", 5, 0);
-			item4.CraftAmount = 1;
-			Item item5 = new Item("ma_bundle", "ma_pickaxe_netherite", "assets");
-			item5.Name.English("Minecraft Netherite Pickaxe");
-			item5.Description.English("");
-			item5.Crafting.Add(CraftingTable.Forge, 3);
-			item5.RequiredItems.Add("FineWood", 10, 0);
-			item5.RequiredItems.Add("BlackMetal", 25, 0);
-			item5.RequiredItems.Add("Tar", 10, 0);
-			item5.RequiredUpgradeItems.Add("FineWood", 5, 0);
-			item5.RequiredUpgradeItems.Add("BlackMetal", 15, 0);
-			item5.RequiredUpgradeItems.Add("Tar", 5, 0);
-			item5.CraftAmount = 1;
-			Item item6 = new Item("ma_bundle", "ma_axe_stone", "assets");
-			item6.Name.English("Minecraft Stone Axe");
-			item6.Description.English("");
-			item6.Crafting.Add(CraftingTable.Workbench, 1);
-			item6.RequiredItems.Add("Wood", 4, 0);
-			item6.RequiredItems.Add("Flint", 4, 0);
-			item6.RequiredUpgradeItems.Add("LeatherScraps", 2, 0);
-			item6.RequiredUpgradeItems.Add("Flint", 2, 0);
-			item6.CraftAmount = 1;
-			Item item7 = new Item("ma_bundle", "ma_axe_gold", "assets");
-			item7.Name.English("Minecraft Gold Axe");
-			item7.Description.English("");
-			item7.Crafting.Add(CraftingTable.Forge, 1);
-			item7.RequiredItems.Add("Wood", 4, 0);
-			item7.RequiredItems.Add("Bronze", 8, 0);
-			item7.RequiredItems.Add("LeatherScraps", 2, 0);
-			item7.RequiredUpgradeItems.Add("Bronze", 4, 0);
-			item7.RequiredUpgradeItems.Add("LeatherScraps", 1, 0);
-			item7.CraftAmount = 1;
-			Item item8 = new Item("ma_bundle", "ma_axe_iron", "assets");
-			item8.Name.English("Minecraft Iron Axe");
-			item8.Description.English("");
-			item8.Crafting.Add(CraftingTable.Forge, 2);
-			item8.RequiredItems.Add("Wood", 4, 0);
-			item8.RequiredItems.Add("Iron", 20, 0);
-			item8.RequiredItems.Add("LeatherScraps", 2, 0);
-			item8.RequiredUpgradeItems.Add("Iron", 10, 0);
-			item8.RequiredUpgradeItems.Add("LeatherScraps", 1, 0);
-			item8.CraftAmount = 1;
-			Item item9 = new Item("ma_bundle", "ma_axe_diamond", "assets");
-			item9.Name.English("Minecraft Diamond Axe");
-			item9.Description.English("");
-			item9.Crafting.Add(CraftingTable.Forge, 3);
-			item9.RequiredItems.Add("ElderBark", 12, 0);
-			item9.RequiredItems.Add("Silver", 24, 0);
-			item9.RequiredItems.Add("WolfFang", 6, 0);
-			item9.RequiredUpgradeItems.Add("ElderBark", 6, 0);
-			item9.RequiredUpgradeItems.Add("Silver", 12, 0);
-			item9.RequiredUpgradeItems.Add("WolfFang", 3, 0);
-			item9.CraftAmount = 1;
-			Item item10 = new Item("ma_bundle", "ma_axe_netherite", "assets");
-			item10.Name.English("Minecraft Netherite Axe");
-			item10.Description.English("");
-			item10.Crafting.Add(CraftingTable.Forge, 3);
-			item10.RequiredItems.Add("FineWood", 6, 0);
-			item10.RequiredItems.Add("BlackMetal", 20, 0);
-			item10.RequiredItems.Add("LinenThread", 5, 0);
-			item10.RequiredUpgradeItems.Add("BlackMetal", 10, 0);
-			item10.RequiredUpgradeItems.Add("LinenThread", 5, 0);
-			item10.CraftAmount = 1;
-			Item item11 = new Item("ma_bundle", "ma_trident", "assets");
-			item11.Name.English("Minecraft Trident");
-			item11.Description.English("");
-			item11.Crafting.Add(CraftingTable.Forge, 3);
-			item11.RequiredItems.Add("Silver", 30, 0);
-			item11.RequiredItems.Add("ElderBark", 12, 0);
-			item11.RequiredItems.Add("SerpentScale", 20, 0);
-			item11.RequiredItems.Add("TrophySerpent", 1, 0);
-			item11.RequiredUpgradeItems.Add("Silver", 15, 0);
-			item11.RequiredUpgradeItems.Add("ElderBark", 6, 0);
-			item11.RequiredUpgradeItems.Add("SerpentScale", 10, 0);
-			item11.CraftAmount = 1;
+			Item hammer = new Item("ma_bundle", "ma_hammer", "assets");
+			hammer.Name.English("Minecraft Hammer");
+			hammer.Description.English("Minecraft in Valheim?!");
+			hammer.Crafting.Add(CraftingTable.Workbench, 1);
+			hammer.RequiredItems.Add("Wood", 3, 0);
+			hammer.RequiredItems.Add("Stone", 2, 0);
+			hammer.CraftAmount = 1;
+			Item pickaxeGold = new Item("ma_bundle", "ma_pickaxe_gold", "assets");
+			pickaxeGold.Name.English("Minecraft Gold Pickaxe");
+			pickaxeGold.Description.English("");
+			pickaxeGold.Crafting.Add(CraftingTable.Forge, 1);
+			pickaxeGold.RequiredItems.Add("RoundLog", 3, 0);
+			pickaxeGold.RequiredItems.Add("Bronze", 10, 0);
+			pickaxeGold.RequiredItems.Add("AmberPearl", 5, 0);
+			pickaxeGold.RequiredUpgradeItems.Add("RoundLog", 1, 0);
+			pickaxeGold.RequiredUpgradeItems.Add("Bronze", 5, 0);
+			pickaxeGold.RequiredUpgradeItems.Add("AmberPearl", 1, 0);
+			pickaxeGold.CraftAmount = 1;
+			Item pickaxeIron = new Item("ma_bundle", "ma_pickaxe_iron", "assets");
+			pickaxeIron.Name.English("Minecraft Iron Pickaxe");
+			pickaxeIron.Description.English("");
+			pickaxeIron.Crafting.Add(CraftingTable.Forge, 2);
+			pickaxeIron.RequiredItems.Add("RoundLog", 3, 0);
+			pickaxeIron.RequiredItems.Add("Iron", 20, 0);
+			pickaxeIron.RequiredUpgradeItems.Add("RoundLog", 1, 0);
+			pickaxeIron.RequiredUpgradeItems.Add("Iron", 10, 0);
+			pickaxeIron.CraftAmount = 1;
+			Item pickaxeDiamond = new Item("ma_bundle", "ma_pickaxe_diamond", "assets");
+			pickaxeDiamond.Name.English("Minecraft Diamond Pickaxe");
+			pickaxeDiamond.Description.English("");
+			pickaxeDiamond.Crafting.Add(CraftingTable.Forge, 3);
+			pickaxeDiamond.RequiredItems.Add("ElderBark", 10, 0);
+			pickaxeDiamond.RequiredItems.Add("Silver", 10, 0);
+			pickaxeDiamond.RequiredItems.Add("Crystal", 5, 0);
+			pickaxeDiamond.RequiredUpgradeItems.Add("ElderBark", 5, 0);
+			pickaxeDiamond.RequiredUpgradeItems.Add("Silver", 5, 0);
+			pickaxeDiamond.RequiredUpgradeItems.Add("Crystal", 5, 0);
+			pickaxeDiamond.CraftAmount = 1;
+			Item pickaxeNetherite = new Item("ma_bundle", "ma_pickaxe_netherite", "assets");
+			pickaxeNetherite.Name.English("Minecraft Netherite Pickaxe");
+			pickaxeNetherite.Description.English("");
+			pickaxeNetherite.Crafting.Add(CraftingTable.Forge, 3);
+			pickaxeNetherite.RequiredItems.Add("FineWood", 10, 0);
+			pickaxeNetherite.RequiredItems.Add("BlackMetal", 25, 0);
+			pickaxeNetherite.RequiredItems.Add("Tar", 10, 0);
+			pickaxeNetherite.RequiredUpgradeItems.Add("FineWood", 5, 0);
+			pickaxeNetherite.RequiredUpgradeItems.Add("BlackMetal", 15, 0);
+			pickaxeNetherite.RequiredUpgradeItems.Add("Tar", 5, 0);
+			pickaxeNetherite.CraftAmount = 1;
+			Item axeStone = new Item("ma_bundle", "ma_axe_stone", "assets");
+			axeStone.Name.English("Minecraft Stone Axe");
+			axeStone.Description.English("");
+			axeStone.Crafting.Add(CraftingTable.Workbench, 1);
+			axeStone.RequiredItems.Add("Wood", 4, 0);
+			axeStone.RequiredItems.Add("Flint", 4, 0);
+			axeStone.RequiredUpgradeItems.Add("LeatherScraps", 2, 0);
+			axeStone.RequiredUpgradeItems.Add("Flint", 2, 0);
+			axeStone.CraftAmount = 1;
+			Item axeGold = new Item("ma_bundle", "ma_axe_gold", "assets");
+			axeGold.Name.English("Minecraft Gold Axe");
+			axeGold.Description.English("");
+			axeGold.Crafting.Add(CraftingTable.Forge, 1);
+			axeGold.RequiredItems.Add("Wood", 4, 0);
+			axeGold.RequiredItems.Add("Bronze", 8, 0);
+			axeGold.RequiredItems.Add("LeatherScraps", 2, 0);
+			axeGold.RequiredUpgradeItems.Add("Bronze", 4, 0);
+			axeGold.RequiredUpgradeItems.Add("LeatherScraps", 1, 0);
+			axeGold.CraftAmount = 1;
+			Item axeIron = new Item("ma_bundle", "ma_axe_iron", "assets");
+			axeIron.Name.English("Minecraft Iron Axe");
+			axeIron.Description.English("");
+			axeIron.Crafting.Add(CraftingTable.Forge, 2);
+			axeIron.RequiredItems.Add("Wood", 4, 0);
+			axeIron.RequiredItems.Add("Iron", 20, 0);
+			axeIron.RequiredItems.Add("LeatherScraps", 2, 0);
+			axeIron.RequiredUpgradeItems.Add("Iron", 10, 0);
+			axeIron.RequiredUpgradeItems.Add("LeatherScraps", 1, 0);
+			axeIron.CraftAmount = 1;
+			Item axeDiamond = new Item("ma_bundle", "ma_axe_diamond", "assets");
+			axeDiamond.Name.English("Minecraft Diamond Axe");
+			axeDiamond.Description.English("");
+			axeDiamond.Crafting.Add(CraftingTable.Forge, 3);
+			axeDiamond.RequiredItems.Add("ElderBark", 12, 0);
+			axeDiamond.RequiredItems.Add("Silver", 24, 0);
+			axeDiamond.RequiredItems.Add("WolfFang", 6, 0);
+			axeDiamond.RequiredUpgradeItems.Add("ElderBark", 6, 0);
+			axeDiamond.RequiredUpgradeItems.Add("Silver", 12, 0);
+			axeDiamond.RequiredUpgradeItems.Add("WolfFang", 3, 0);
+			axeDiamond.CraftAmount = 1;
+			Item axeNetherite = new Item("ma_bundle", "ma_axe_netherite", "assets");
+			axeNetherite.Name.English("Minecraft Netherite Axe");
+			axeNetherite.Description.English("");
+			axeNetherite.Crafting.Add(CraftingTable.Forge, 3);
+			axeNetherite.RequiredItems.Add("FineWood", 6, 0);
+			axeNetherite.RequiredItems.Add("BlackMetal", 20, 0);
+			axeNetherite.RequiredItems.Add("LinenThread", 5, 0);
+			axeNetherite.RequiredUpgradeItems.Add("BlackMetal", 10, 0);
+			axeNetherite.RequiredUpgradeItems.Add("LinenThread", 5, 0);
+			axeNetherite.CraftAmount = 1;
+			Item trident = new Item("ma_bundle", "ma_trident", "assets");
+			trident.Name.English("Minecraft Trident");
+			trident.Description.English("");
+			trident.Crafting.Add(CraftingTable.Forge, 3);
+			trident.RequiredItems.Add("Silver", 30, 0);
+			trident.RequiredItems.Add("ElderBark", 12, 0);
+			trident.RequiredItems.Add("SerpentScale", 20, 0);
+			trident.RequiredItems.Add("TrophySerpent", 1, 0);
+			trident.RequiredUpgradeItems.Add("Silver", 15, 0);
+			trident.RequiredUpgradeItems.Add("ElderBark", 6, 0);
+			trident.RequiredUpgradeItems.Add("SerpentScale", 10, 0);
+			trident.CraftAmount = 1;
 			_harmony.PatchAll(Assembly.GetExecutingAssembly());
 			SetupWatcher();
 		}
